@@ -63,13 +63,13 @@ public class FunnyFactsController : MonoBehaviour {
 
 	/// <summary>
 	/// Random.Range with int arguments excludes the upper bound, so Random_ID falls in
-	/// 0..Facts.Count-1. The label, however, is set to a fixed string.
+	/// 0..Facts.Count-1.
 	/// </summary>
 	public void NewFunnyFact(){
 
 		int Random_ID = Random.Range (0, Facts.Count);
 
-		T_Funny_Fact.text = "乘坐60英里/小时（95公里/小时）的汽车需要不到6个月的时间到月球";
+		T_Funny_Fact.text = Facts[Random_ID];
 	}
 
 }

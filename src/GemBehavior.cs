@@ -30,8 +30,8 @@ public class GemBehavior : MonoBehaviour {
 			thisSpriteRenderer.enabled = false;
 			thisParticleSystem.Play ();
 			GameController.GEMS++;
-			// The object, including its child particle system, is destroyed immediately.
-			Destroy (gameObject);
+			// The object, including its child particle system, is destroyed once the burst has played.
+			Invoke ("DestroyGem", 1.0f);
 		}
 	}
 

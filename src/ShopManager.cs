@@ -406,6 +406,7 @@ public class ShopManager : MonoBehaviour
         // Also reached when gems were short, which saves stats and refreshes the text without any
         // change.
         GameController.Instance.SM.SaveStats();
+        GameController.GEMS = Coin;
         CoinText.text = string.Empty + Coin;
         if (mLockBikes.Count > 0 || mLockThemes.Count > 0)
         {
