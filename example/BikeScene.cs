@@ -202,8 +202,8 @@ public class BikeScene
                 catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
                 break;
             case "ride":
-                if (Player.GetComponent<Rigidbody2D>().isKinematic)
-                    Console.WriteLine("(the bike's body is kinematic: it does not move)");
+                if (Player.GetComponent<Rigidbody2D>().isKinematic || Time.timeScale == 0)
+                    Console.WriteLine("(the bike's body is kinematic or time is frozen: it does not move)");
                 else
                     Player.transform.position += new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), 0, 0);
                 break;

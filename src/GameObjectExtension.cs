@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Shorthand for a GameObject's component.
+/// </summary>
 public static class GameObjectExtension
 {
 
