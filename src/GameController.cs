@@ -310,10 +310,10 @@ public class GameController : MonoBehaviour
         // of 10.
         float x = Player.transform.position.x / 3;
 
-        if (gameState == GameState.MENU || gameState == GameState.SETTINGS || gameState == GameState.SHOP || gameState == GameState.STATS)
+        if (gameState == GameState.MENU || gameState == GameState.SETTINGS || gameState == GameState.STATS)
         {
             // This check runs only while the bike is tilted. It snaps the bike back to its start
-            // pose on non-game screens.
+            // pose on the menu, settings and stats screens.
             if (Player.transform.localEulerAngles != Vector3.zero)
             {
                 Player.transform.position = PlayerInitialPos.position; 				//We don't want the player to move when we are on the menu.
@@ -323,13 +323,13 @@ public class GameController : MonoBehaviour
         }
         else if (gameState == GameState.GAME)
         {
-            // The score only ever rises. It drops to 0 when x falls to 0 or below, or when it
-            // moves backwards.
+            // The score only ever rises, and rolling backwards keeps it. It drops to 0 when x falls
+            // to 0 or below.
             if((int)x > 0 && SCORE <= (int)x)
             {
                 SCORE = (int)x;
             }
-            else
+            else if ((int)x <= 0)
             {
                 SCORE = 0;
             }

@@ -425,12 +425,13 @@ public class ShopManager : MonoBehaviour
         ConfirmPanel.SetActive(true);
 
         ConfirmPanel.transform.Find("Bike").GetComponent<Image>().sprite = _sprite;
+        ConfirmPanel.transform.Find("Bike").GetComponent<Image>().color = Color.white;
     }
 
 
     /// <summary>
-    /// Theme overload: it also sets the tint on the popup's "Bike" image. The bike overload leaves
-    /// whatever colour was set before.
+    /// Theme overload: it also sets the tint on the popup's "Bike" image. The bike overload sets it
+    /// back to white.
     /// </summary>
     private void ShowConfirmPopup(Sprite _sprite, Color _color)
     {

@@ -75,7 +75,7 @@ public class GameTests
     public void RidingScoresAThirdOfTheDistanceAndTheBestIsKept()
     {
         Start(("FIRSTLAUNCH", 1), ("BESTSCORE", 5));
-        Do("click GameController.SetGame", "ride 31.5");
+        Do("click GameController.SetGame", "ride 31.5", "ride -3");
         Assert.StartsWith("state=GAME timeScale=1.3 score=10 best=10 ", Screen());
         Do("touch Enemy", "click GameController.Replay", "ride 9");
         Assert.StartsWith("state=GAME timeScale=1.3 score=3 best=10 ", Screen());
