@@ -356,12 +356,12 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite its name, true shows the Light and point children and false hides them.
+    /// True shows the Light and point children and false hides them.
     /// </summary>
-    public void SetShopLight(bool isHide)
+    public void SetShopLight(bool isShow)
     {
-        ShopBtn.transform.Find("Light").gameObject.SetActive(isHide);
-        ShopBtn.transform.Find("point").gameObject.SetActive(isHide);
+        ShopBtn.transform.Find("Light").gameObject.SetActive(isShow);
+        ShopBtn.transform.Find("point").gameObject.SetActive(isShow);
     }
 
     //Resets the player to his initial position.
