@@ -104,7 +104,7 @@ public class GameController : MonoBehaviour
     //Changes the state of the game to game
     public void SetGame()
     {
-        GameObjectExtension.Get<PlayerController>(Player).SetKinematic(false);
+        Player.Get<PlayerController>().SetKinematic(false);
 
         // The first launch routes to the tutorial with time frozen (timeScale 0). The flag is
         // saved first, so the tutorial shows only once per install.
