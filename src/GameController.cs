@@ -317,7 +317,7 @@ public class GameController : MonoBehaviour
             if (Player.transform.localEulerAngles != Vector3.zero)
             {
                 Player.transform.position = PlayerInitialPos.position; 				//We don't want the player to move when we are on the menu.
-                Player.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
+                Player.transform.localEulerAngles = Vector3.zero;
             }
 
         }
